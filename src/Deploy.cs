@@ -207,10 +207,11 @@ namespace LannoVia
             }
 
             // Clearing DataSource first forces a rebind, since assigning the same list again would
-            // not refresh the titles.
+            // not refresh the titles. DisplayMember is set before the list: set after it, it drops the
+            // selection without raising SelectedIndexChanged, and Deploy would stay enabled.
             this.listBoxWebApplications.DataSource = null;
-            this.listBoxWebApplications.DataSource = this.webAppItems;
             this.listBoxWebApplications.DisplayMember = "Title";
+            this.listBoxWebApplications.DataSource = this.webAppItems;
             this.listBoxWebApplications.ClearSelected();
             //reselect
             foreach (int index in selectedIndexes)

@@ -60,11 +60,9 @@ namespace LannoVia.Tests
                 "<Site Url='http://teams.contoso.local' HostHeader='true' />");
             this.Start();
 
-            this.Run(this.Button("buttonAddHostNamedSC").PerformClick, "http://teams.contoso.local/lists/tasks");
-            this.Run(this.Button("buttonAddHostNamedSC").PerformClick, "http://intranet.contoso.local/sites/hr/");
-            this.Run(this.Button("buttonAddHostNamedSC").PerformClick, "http://nowhere.contoso.local/");
-            this.Run(this.Button("buttonAddHostNamedSC").PerformClick, "HTTP://Teams.Contoso.Local/");
-            this.Run(this.Button("buttonAddHostNamedSC").PerformClick, "  ");
+            foreach (string url in new[] { "http://teams.contoso.local/lists/tasks", "http://intranet.contoso.local/sites/hr/",
+                "http://nowhere.contoso.local/", "HTTP://Teams.Contoso.Local/", "  " })
+                this.Run(this.Button("buttonAddHostNamedSC").PerformClick, url);
 
             Assert.Equal(new[] { Intranet, "http://teams.contoso.local" }, this.Titles);
             Assert.Equal(3, this.messages.Count);

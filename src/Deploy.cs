@@ -4,6 +4,7 @@ using System.Linq;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.SharePoint.Administration;
 using Microsoft.SharePoint;
@@ -52,13 +53,14 @@ namespace LannoVia
                         );
 
                     processStartInfo.UseShellExecute = false;
-                    // Standard error is redirected so a failed run can copy its text into the log
-                    // once the process exits.
+                    // Standard error is redirected and read from the start, so a script writing more
+                    // than the pipe holds does not block; a failed run copies the text into the log.
                     processStartInfo.RedirectStandardError = true;
                     processStartInfo.CreateNoWindow = true;
 
                     Process process = new Process();
                     process.EnableRaisingEvents = true;
+                    Task<string> standardError = null;
                     // Exited fires on a pool thread, so the handler marshals onto the UI thread
                     // before touching counters or controls.
                     process.Exited += (s, args) => 
@@ -73,9 +75,10 @@ namespace LannoVia
                                {
                                    this.failedProcessCount++;
                                    File.AppendAllText("Error.log", "\nFaild deployment for " + item.Url + ". Error details:\n" +
-                                       process.StandardError.ReadToEnd() + "\n");
+                                       standardError.Result + "\n");
                                    item.Title = item.Url + " [Failed]";
                                }
+                               process.Dispose();
 
                                this.bindListBoxItems();
 
@@ -97,6 +100,7 @@ namespace LannoVia
                     
                     process.StartInfo = processStartInfo;
                     process.Start();
+                    standardError = process.StandardError.ReadToEndAsync();
 
                     // Set after Start, so a throwing Start leaves the title to the catch block.
                     item.Title = item.Url + " [Deploying...]";
@@ -126,6 +130,7 @@ namespace LannoVia
         {
             ChooseSCForm chooseUrlForm = new ChooseSCForm();
             chooseUrlForm.ShowDialog();
+            chooseUrlForm.Dispose();
             string siteUrl = "";
 
             // Null or empty means the dialog was closed or left blank, and nothing is added.

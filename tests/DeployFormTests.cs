@@ -102,6 +102,13 @@ namespace LannoVia.Tests
             Assert.True(this.Button("buttonDeploy").Enabled && this.Button("buttonAddHostNamedSC").Enabled);
             Assert.Equal("Deploy", this.Button("buttonDeploy").Text);
 
+            // More error output than a pipe holds must not block the script.
+            this.messages.Clear();
+            File.WriteAllText("deploy.ps1", "[Console]::Error.Write('x' * 100000); exit 1");
+            this.Run(this.Button("buttonDeploy").PerformClick, until: () => this.messages.Count > 0);
+            Assert.Equal(new[] { "Error: Deployment failed. For details look at log file." }, this.messages);
+            Assert.Contains(new string('x', 100000), File.ReadAllText("Error.log"));
+
             this.messages.Clear();
             Environment.SetEnvironmentVariable("PATH", "/usr/bin:/bin");
             this.List.SetSelected(0, false);

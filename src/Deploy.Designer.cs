@@ -33,7 +33,7 @@ namespace LannoVia
             this.listBoxWebApplications = new System.Windows.Forms.ListBox();
             this.labelWebApplications = new System.Windows.Forms.Label();
             this.buttonAddHostNamedSC = new System.Windows.Forms.Button();
-            System.Windows.Forms.ToolTip tt = new System.Windows.Forms.ToolTip(this.components);
+            System.Windows.Forms.ToolTip toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.SuspendLayout();
             // 
             // buttonDeploy
@@ -44,7 +44,7 @@ namespace LannoVia
             this.buttonDeploy.Size = new System.Drawing.Size(98, 23);
             this.buttonDeploy.TabIndex = 2;
             this.buttonDeploy.Text = "Deploy";
-            tt.SetToolTip(this.buttonDeploy, "Deploy files in selected web applications");
+            toolTip.SetToolTip(this.buttonDeploy, "Deploy files in selected web applications");
             this.buttonDeploy.UseVisualStyleBackColor = true;
             this.buttonDeploy.Click += new System.EventHandler(this.buttonDeploy_Click);
             // 
